@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using SNStorage;
 
 /// <summary>
 /// Drives the reading flow in order: gender, dealing all cards into two piles, one shuffle,

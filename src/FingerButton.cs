@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using KJ;
 using Object = UnityEngine.Object;
 
 public class FingerButton : Button

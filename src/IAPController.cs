@@ -298,7 +298,7 @@ public class IAPController : MonoBehaviour, IStoreListener, IStore
     }
 
     public void OnPurchaseFailed(Product product, PurchaseFailureReason failureReason) {
-
+        OnPurchaseSucceeded(product, failureReason);
     }
     public void OnPurchaseSucceeded(Product product, PurchaseFailureReason failureReason) {
         NWaiting.Instance.HideWaiting();
