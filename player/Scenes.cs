@@ -131,7 +131,7 @@ public static class Scenes
         ButtonLabel("BrowserButton", canvas, "More").gameObject.AddComponent<BrowserController>();
 
         var shop = Obj("Shop", canvas).AddComponent<SellCardMenu>();
-        shop.textTryFree = Label("TryFree", shop.gameObject, "Try free for 3 days").gameObject;
+        shop.textTryFree = Label("ShopTryFree", shop.gameObject, "Try free for 3 days").gameObject;
         shop.restore = ButtonLabel("Restore", shop.gameObject, "Restore").gameObject;
         shop.cardsells = new[] { ("DeckNormal", CardManager.CardSelect.normal), ("DeckSilver", CardManager.CardSelect.silver), ("DeckGold", CardManager.CardSelect.gold), ("DeckSpecial", CardManager.CardSelect.special) }
             .Select(deck => Deck(shop.gameObject, deck.Item1, deck.Item2)).ToList();
@@ -142,6 +142,7 @@ public static class Scenes
         Label("IAPPopupText", iap.iapPopup.gameObject, "Unlock every deck");
 
         var review = Obj("RateUs", canvas).AddComponent<NReview>();
+        review.isTest = false;
         review.counterShow = 3;
         review.timerShow = 60;
         review.mainPanel = Obj("RatePanel", canvas, false);

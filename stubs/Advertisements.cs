@@ -1,5 +1,5 @@
 // Stand-in for Unity Ads (UnityEngine.Advertisements), an ad service that is not rebuilt: a show prints
-// its placement and reports Finished through the callback on the next frame.
+// its placement and reports Finished through the callback on the next frame, when the showing ends.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -14,7 +14,8 @@ namespace UnityEngine.Advertisements
     public static class Advertisement
     {
         public static bool isInitialized { get; private set; }
-        public static bool isShowing { get; private set; }
+        static int shownFrame = -1;
+        public static bool isShowing => shownFrame == Engine.frameCount;
 
         public static void Initialize(string gameId)
         {
@@ -27,12 +28,8 @@ namespace UnityEngine.Advertisements
         public static void Show(string placementId, ShowOptions showOptions)
         {
             Debug.Log("Unity Ads: Show '" + placementId + "'");
-            isShowing = true;
-            Engine.Later(() =>
-            {
-                isShowing = false;
-                showOptions?.resultCallback?.Invoke(ShowResult.Finished);
-            });
+            shownFrame = Engine.frameCount;
+            Engine.Later(() => showOptions?.resultCallback?.Invoke(ShowResult.Finished));
         }
     }
 }

@@ -169,7 +169,11 @@ namespace UnityEngine.Purchasing
             store.listener.ProcessPurchase(new PurchaseEventArgs { purchasedProduct = product });
         }
 
-        /// <summary>For tests only: forgets what earlier tests paid for.</summary>
-        public static void ClearPurchasesByTest() => paidByTest.Clear();
+        /// <summary>For tests only: forgets what earlier tests paid for and their store.</summary>
+        public static void ResetByTest()
+        {
+            paidByTest.Clear();
+            store = null;
+        }
     }
 }

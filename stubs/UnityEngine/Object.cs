@@ -155,7 +155,7 @@ namespace UnityEngine
         internal static readonly List<Repeat> repeats = new List<Repeat>();
         static List<(MonoBehaviour owner, IEnumerator routine)> waiting = new List<(MonoBehaviour, IEnumerator)>(), endOfFrame = new List<(MonoBehaviour, IEnumerator)>();
         static List<Action> nextFrame = new List<Action>();
-        internal static int suspendAwake;
+        internal static int suspendAwake, frameCount;
         internal static string pendingScene, activeScene = "";
         public const float FrameTime = 1f / 30;
 
@@ -184,6 +184,7 @@ namespace UnityEngine
         /// <summary>Runs one frame of FrameTime game seconds.</summary>
         public static void Frame()
         {
+            frameCount++;
             Time.deltaTime = FrameTime * Time.timeScale;
             if (pendingScene != null) LoadPending();
             var calls = nextFrame; nextFrame = new List<Action>();
