@@ -14,6 +14,7 @@ static class Game
     /// <summary>A first start of the game, with no saved settings and nothing bought; returns what it printed.</summary>
     public static string Start(string scene)
     {
+        if (DataPath != null && Path.GetFileName(DataPath).StartsWith("player-test-")) Directory.Delete(DataPath, true);
         string path = Path.Combine(Path.GetTempPath(), "player-test-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(path);
         Environment.SetEnvironmentVariable("PLAYER_DATA_PATH", path);
