@@ -5,13 +5,12 @@ using UnityEngine;
 
 namespace GoogleMobileAds.Api
 {
-    public enum AdPosition { Top, Bottom }
+    public enum AdPosition { Bottom }
 
     public class AdSize
     {
         public static readonly AdSize Banner = new AdSize(320, 50);
-        public readonly int width, height;
-        public AdSize(int width, int height) { this.width = width; this.height = height; }
+        public AdSize(int width, int height) { }
     }
 
     public class AdRequest
@@ -22,11 +21,7 @@ namespace GoogleMobileAds.Api
         }
     }
 
-    public class Reward : EventArgs
-    {
-        public string Type = "reward";
-        public double Amount = 1;
-    }
+    public class Reward : EventArgs { }
 
     /// <summary>A loaded-or-not ad unit that prints its loads and shows.</summary>
     public class AdUnit
