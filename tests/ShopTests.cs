@@ -6,6 +6,7 @@ using Xunit;
 public class ShopTests
 {
     const string Silver = "tarotcard.reading.dailyhoroscope.hc1";
+    const string Gold = "tarotcard.reading.dailyhoroscope.hc2";
     const string Subscription = "tarotcard.reading.dailyhoroscope.sub";
     static readonly Color Chosen = new Color32(0, 255, 86, 255);
 
@@ -61,6 +62,9 @@ public class ShopTests
         Assert.Equal(Chosen, Deck("DeckNormal").outline.effectColor);
         Assert.Equal(Color.white, Deck("DeckSilver").outline.effectColor);
         Assert.Equal(Game.Sprite("back/normal"), menu.backCard);
+        UnityPurchasing.CompletePurchaseByTest(Gold);
+        Assert.True(PlayerPrefsX.GetBool("unlockgold"));
+        Assert.Equal(Game.Sprite("back/gold"), menu.backCard);
         Game.Run("tap DeckSilver Select");
         Assert.Equal(CardManager.CardSelect.silver, CardManager.Instance.cardSelect);
     }
