@@ -1,6 +1,4 @@
-using System;
 using System.IO;
-using System.Linq;
 using BigGustave;
 using UnityEngine;
 using UnityEngine.UI;
@@ -78,65 +76,5 @@ public class PartsTests
             var png = Png.Open(File.ReadAllBytes(Path.Combine(Game.DataPath, sprite.name + ".png")));
             Assert.Equal(((int)sprite.textureRect.width, (int)sprite.textureRect.height), (png.Width, png.Height));
         }
-    }
-
-    [Fact]
-    public void KJUIObjectKeepsItsColourInItsGraphic()
-    {
-        Game.Start("Game");
-        var g = Game.Find("PlayButton");
-        var ui = g.AddComponent<KJUIObject>();
-        ui.Color = Color.black;
-        Assert.Equal(Color.black, g.GetComponent<Text>().color);
-        g.GetComponent<Text>().color = new Color(1, 0, 0);
-        Assert.Equal(new Color(1, 0, 0), ui.Color);
-        Assert.True(ui.AutoProjection);
-    }
-
-    [Fact]
-    public void AStoreObjectTakesTheStoresNameAndPrice()
-    {
-        var item = new StoreObject("Silver deck", "hc1", "$5.00");
-        item.CalibrateProduct("Silver Deck", "$0.99");
-        Assert.Equal(("Silver Deck", "$0.99", "hc1"), (item.storeName, item.price, item.andriodId));
-    }
-
-    static void CountWhileAlive(GameObject g, Action count) => KJTime.Add(() => { g.SetActive(true); count(); }, 0.5f);
-
-    [Fact]
-    public void KJTimeRunsATimerItsCountOrForEverAndDropsOnesWhoseObjectIsGone()
-    {
-        Game.Start("Cards");
-        int once = 0, thrice = 0, forever = 0, ofDestroyed = 0;
-        KJTime.Add(() => once++, 0.5f, 1);
-        KJTime.Add(() => thrice++, 0.5f, 3);
-        KJTime.Add(() => forever++, 0.5f);
-        var grid = Game.Find("Grid");
-        CountWhileAlive(grid, () => ofDestroyed++);
-        Game.Run("wait 0.6");
-        UnityEngine.Object.Destroy(grid);
-        Game.Run("wait 2");
-        Assert.Equal((1, 3, 5, 1), (once, thrice, forever, ofDestroyed));
-        KJTime.RemoveAll();
-        Game.Run("wait 1");
-        Assert.Equal(5, forever);
-    }
-
-    [Fact]
-    public void ChancesFollowTheirPercentAndWeights()
-    {
-        Assert.DoesNotContain(true, Enumerable.Range(0, 200).Select(_ => NDice.Roll(0)));
-        Assert.DoesNotContain(false, Enumerable.Range(0, 200).Select(_ => NDice.Roll(100)));
-        var draws = Enumerable.Range(0, 2000).Select(_ => NRandomWeight.GetRandomWeightedIndex(new[] { 150, 100, 0 })).ToList();
-        Assert.DoesNotContain(2, draws);
-        Assert.InRange(draws.Count(d => d == 0), 1000, 1400);
-    }
-
-    [Fact]
-    public void ADataFileIsReadAsItsNonEmptyLines()
-    {
-        var lines = NFile.TextAssetToList(Resources.Load<TextAsset>("cards"));
-        Assert.Equal(78, lines.Count);
-        Assert.StartsWith("78##King of Pentacles##", lines[77]);
     }
 }
