@@ -29,8 +29,6 @@ public class AdManagerUnity : MonoBehaviour
                 parentObject = new GameObject("AdManagerUnity");
                 DontDestroyOnLoad(parentObject);
                 _Singleton = parentObject.AddComponent<AdManagerUnity>();
-                // Test mode is chosen by NDice.Roll(50), so it can differ between launches.
-                _Singleton.isTest = NDice.Roll(50);
 
                 _Singleton.gameObject.AddComponent<KJScreenShot>();
             }
@@ -155,6 +153,9 @@ public class AdManagerUnity : MonoBehaviour
 
     IEnumerator WaitForAd()
     {
+        // A wait that is already running froze time and will restore it.
+        if (Time.timeScale == 0f) yield break;
+
         float currentTimeScale = Time.timeScale;
 
         Time.timeScale = 0f;
