@@ -9,7 +9,11 @@ public class AdsTests
     [Fact]
     public void AnInterstitialComesOnTheThirdCallOnceThirtySecondsPassedOrWhenForced()
     {
-        Game.Start("Game");
+        for (int i = 0; i < 10; i++)
+        {
+            Game.Start("Game");
+            Assert.False(AdManagerUnity.Instance.isTest);
+        }
         Assert.Equal(0, Shows(Game.Run("tap NAdManager NShowAds", "tap NAdManager NShowAds")));
         Assert.Equal(1, Shows(Game.Run("tap NAdManager NShowAds", "wait 0.1")));
         Assert.Equal(0, Shows(Game.Run("tap NAdManager NShowAds", "tap NAdManager NShowAds", "tap NAdManager NShowAds", "wait 0.1")));
@@ -39,6 +43,8 @@ public class AdsTests
         Assert.Equal(0, Time.timeScale);
         Game.Run("wait 0.1");
         Assert.Equal(2, rewards);
+        Assert.Equal(1, Time.timeScale);
+        Game.Run("tap NAdManager ShowAdRewardUnity", "tap NAdManager ShowAdRewardUnity", "wait 0.1");
         Assert.Equal(1, Time.timeScale);
     }
 
