@@ -594,9 +594,10 @@ public class CardPanel : MonoBehaviour
 
         KJCanary.PlaySoundGameClips("pick card");
 
+        bool isLastCard = chooseCard == 0;
         LeanTween.moveLocalX(card, card.transform.localPosition.x + posX, 0.2f).setOnComplete(() => 
         {
-            if(chooseCard == 0)
+            if(isLastCard)
             {
                 print("SetTranfromSpread");
                 cardSpreadList.ForEach((i) =>
