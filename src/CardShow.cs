@@ -84,7 +84,7 @@ public class CardShow : MonoBehaviour
                 zodiacIcons[i].sprite = data.zodiacImages[i];
             }
 
-            SetZodiacIcon();
+            SetZodiacIcon(data.zodiacImages.Count);
         }
 
         elementImage.sprite = data.elementImage;
@@ -92,7 +92,7 @@ public class CardShow : MonoBehaviour
         reversed.text = data.reversed;
     }
 
-    void SetZodiacIcon()
+    void SetZodiacIcon(int count)
     {
         for (int y = 0; y < zodiacIcons.Length; y++)
         {
@@ -101,7 +101,7 @@ public class CardShow : MonoBehaviour
 
         for (int y = 0; y < zodiacIcons.Length; y++)
         {
-            zodiacIcons[y].gameObject.SetActive(true);
+            zodiacIcons[y].gameObject.SetActive(y < count);
         }
     }
 
