@@ -15,19 +15,14 @@ public class MenuButton : MonoBehaviour
             GoPredict();
         }
 
-        if (CardManager.Instance.cardSelect == CardManager.CardSelect.gold &&minCard != CardManager.CardSelect.special) {
+        else if (CardManager.Instance.cardSelect == CardManager.CardSelect.gold &&minCard != CardManager.CardSelect.special) {
             GoPredict();
         }
 
-        if (CardManager.Instance.cardSelect == CardManager.CardSelect.silver && minCard == CardManager.CardSelect.silver) {
+        else if (CardManager.Instance.cardSelect == CardManager.CardSelect.silver && minCard == CardManager.CardSelect.silver) {
             GoPredict();
         }
-        else {
-                SellCardMenu.Instance.ShowPanel();
-        }
-
-
-        if (minCard == CardManager.CardSelect.unlock) {
+        else if (minCard == CardManager.CardSelect.unlock) {
             GoPredict();
         }
         else {
