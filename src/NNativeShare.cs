@@ -46,6 +46,7 @@ public class NNativeShare : MonoBehaviour
 
         //Show Android Share Dialog Box
         new NativeShare()
+            .AddFile(filePath)
             .SetSubject("Tarot Card Reading")
             .SetText(CreateCardContent.Instance.textShare)
             .Share();
