@@ -60,13 +60,12 @@ public class NNewGame : MonoBehaviour
     {
         transform.localPosition = new Vector2(-endPosX * 2, endPosY);
         ResetCountAds();
-        // LeanTween.reset cancels every tween in the game, not only this bar's.
-        LeanTween.reset();
+        LeanTween.cancel(gameObject);
     }
 
     private void TweenSideBarIn()
     {
-        LeanTween.reset();
+        LeanTween.cancel(gameObject);
         LeanTween.moveLocalX(gameObject, endPosX + 50, 1).setEaseInBack().
             setOnComplete(() =>
             {

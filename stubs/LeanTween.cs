@@ -160,5 +160,5 @@ public class LeanTween : MonoBehaviour
 
     public static bool isTweening(GameObject g) => Tweens.Any(t => t.target == g);
     public static void cancelAll() => Tweens.Clear();
-    public static void reset() => Tweens.Clear();
+    public static void cancel(GameObject g) => Tweens.RemoveAll(t => t.target == g);
 }
