@@ -6,9 +6,9 @@ public class Splash : MonoBehaviour {
     public Image eng;
     // Use this for initialization
     void Awake() {
-        // SetENG runs after this, so every Awake picks and saves English.
+        // English until a language is chosen.
         SetLanguage();
-        SetENG();
+        if (!PlayerPrefsX.GetBool("isSetLanguage", false)) SetENG();
     }
     public void SetLanguage() {
         if (NLocalization.CheckLanguage() == SystemLanguage.Thai) {
