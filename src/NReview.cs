@@ -52,8 +52,8 @@ public class NReview : MonoBehaviour
 
         if (!PlayerPrefsX.GetBool("isReview", false))
         {
-            // A timer of 0 (already reset) is below now, so after the first showing the timer
-            // condition always passes until a review is recorded.
+            // A showing resets the timer to 0, and the next Awake, when the menu loads again,
+            // sets a new deadline.
             if (PlayerPrefs.GetInt("counterShow", 0) >= counterShow || PlayerPrefsX.GetLong("timerShow", 0) < DateTime.UtcNow.Ticks)
             {
                 PlayerPrefs.SetInt("counterShow", 0);
