@@ -113,7 +113,7 @@ public class MenuTests
     public void ASpreadTheDeckAllowsOpensPredictAndAnotherOpensTheShop()
     {
         Game.Start("Game");
-        Game.Run("tap SpreadLoveTime OnSelect", "wait 0.5");
+        Game.Run("tap SpreadLoveTime OnSelect", "tap NewGameBar ShowNetwork", "wait 0.5");
         Assert.Equal("Game", SceneManager.GetActiveScene().name);
         Assert.Equal(0, Game.Find("Shop").transform.localPosition.y, 1);
         Game.Run("tap SpreadLoveWorkHealth OnSelect", "wait 0.1");

@@ -14,8 +14,8 @@ public class ReadingTests
         Game.Start("Game");
         Game.Run("tap SpreadLoveWorkHealth OnSelect", "wait 0.1", "tap CardPanel SelectGender 1", "tap CardPanel ButtonNextGender", "wait 4",
             "tap CardPanel Shuffle", "wait 1.5", "tap CardPanel DeployChooseCard", "wait 7");
-        for (int i = 0; i < 3; i++) Game.Run("tap Card(Clone)#" + i * 20 + " OnSelect", "wait 0.3");
-        Game.Run("wait 3");
+        // The last two picks come within 0.2 s of each other.
+        Game.Run("tap Card(Clone)#0 OnSelect", "wait 0.3", "tap Card(Clone)#20 OnSelect", "wait 0.1", "tap Card(Clone)#40 OnSelect", "wait 3");
         for (int i = 0; i < 3; i++) Game.Run("tap Card(Clone)#0 OnSelect", "wait 0.6");
     }
 
@@ -69,8 +69,9 @@ public class ReadingTests
     {
         Read();
         string log = Game.Run("tap ButtonNext Share", "wait 0.1");
-        Assert.Contains("Share sheet: Tarot Card Reading\n" + Game.Get<CreateCardContent>("Content").textShare, log);
-        var png = Png.Open(File.ReadAllBytes(Path.Combine(Game.DataPath, "shared img.png")));
+        string file = Path.Combine(Game.DataPath, "shared img.png");
+        Assert.Contains("Share sheet: Tarot Card Reading\n" + Game.Get<CreateCardContent>("Content").textShare + "\nfile: " + file, log);
+        var png = Png.Open(File.ReadAllBytes(file));
         Assert.Equal((720, 1280), (png.Width, png.Height));
     }
 
@@ -88,6 +89,9 @@ public class ReadingTests
         Assert.Equal(new[] { "aries", "leo", "sagittarius" }, Enumerable.Range(1, 3).Select(i => Game.Get<Image>("ZodiacIcon" + i).sprite.name));
         Assert.Equal("fire", Game.Get<Image>("ElementImage").sprite.name);
         Assert.Equal("movement\nskill\nenergy\n", Game.Text("Upright"));
+        CreateCards.Instance.CardNewDataList[30].zodiacImages.RemoveAt(2);
+        Game.Run("tap CardTile(Clone)#30 ShowCard");
+        Assert.Null(Game.Find("ZodiacIcon3"));
 
         Game.Run("tap CardTile(Clone)#0 ShowCard");
         Assert.Equal("Astrology", Game.Text("CardTypeTitle"));

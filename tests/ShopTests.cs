@@ -77,7 +77,9 @@ public class ShopTests
         Assert.Null(Game.Find("PopupSub"));
         Assert.True(PlayerPrefsX.GetBool("isSubscription"));
         Assert.Equal(CardManager.CardSelect.special, CardManager.Instance.cardSelect);
-        Game.Run("tap SpreadTenCards OnSelect", "wait 0.1");
+        Game.Run("tap SpreadTenCards OnSelect");
+        Assert.False(LeanTween.isTweening(Game.Find("Shop")));
+        Game.Run("wait 0.1");
         Assert.Equal(CardManager.SpreadType.tenCards, CardManager.Instance.spreadType);
         Assert.Equal("Gender", Game.Text("Header"));
     }

@@ -14,6 +14,8 @@ public class SplashTests
         Assert.Equal("ไพ่ยิปซี", Game.Text("Title"));
         Assert.Equal(Color.white, Game.Get<Image>("FlagTH").color);
         Assert.Equal((Color)new Color32(100, 100, 100, 190), Game.Get<Image>("FlagENG").color);
+        Game.Restart("Splash");
+        Assert.Equal("ไพ่ยิปซี", Game.Text("Title"));
         Game.Restart("Predict");
         Assert.Equal("เลือกเพศ", Game.Text("Header"));
     }
