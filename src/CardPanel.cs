@@ -247,8 +247,8 @@ public class CardPanel : MonoBehaviour
               }
 
               card.transform.localPosition = new Vector2(1000 / 2, 0);
-              card.gameObject.transform.localScale = new Vector3(5, 5, 5);
-              card.gameObject.transform.eulerAngles = new Vector3(card.gameObject.transform.eulerAngles.x, card.gameObject.transform.eulerAngles.y, card.gameObject.transform.eulerAngles.z + 25);
+              card.transform.localScale = new Vector3(5, 5, 5);
+              card.transform.eulerAngles = new Vector3(card.transform.eulerAngles.x, card.transform.eulerAngles.y, card.transform.eulerAngles.z + 25);
 
               LeanTween.moveLocal(card, posTarget, time).setOnComplete(() =>
                     {
@@ -602,7 +602,7 @@ public class CardPanel : MonoBehaviour
                 print("SetTranfromSpread");
                 cardSpreadList.ForEach((i) =>
                 {
-                    i.gameObject.transform.SetParent(cardSpread.transform);
+                    i.transform.SetParent(cardSpread.transform);
                 });
                 SetTranfromSpread();
             }

@@ -41,7 +41,7 @@ public class CardShow : MonoBehaviour
     public void ShowCard(int index)
     {
 
-        NAnalytic.SendEventCustom("ShowCardDetails", SceneManager.GetActiveScene().name.ToString());
+        NAnalytic.SendEventCustom("ShowCardDetails", SceneManager.GetActiveScene().name);
         NAdManager.Instance.ShowAds(false);
 
         scrollContent.transform.localPosition = new Vector3(scrollContent.transform.localPosition.x, 0, scrollContent.transform.localPosition.z);

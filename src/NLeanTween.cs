@@ -61,10 +61,10 @@ public class NLeanTween : MonoBehaviour
     public static void TweenShake(GameObject g, float scale = 1.1f)
     {
         g.transform.localScale = Vector3.zero;
-        LeanTween.scale(g.gameObject.GetComponent<RectTransform>(), Vector3.one * scale, 0.25f).setEaseInOutSine()
+        LeanTween.scale(g.GetComponent<RectTransform>(), Vector3.one * scale, 0.25f).setEaseInOutSine()
             .setOnComplete(() =>
             {
-                LeanTween.scale(g.gameObject.GetComponent<RectTransform>(), Vector3.one, 0.25f).setEaseInOutExpo();
+                LeanTween.scale(g.GetComponent<RectTransform>(), Vector3.one, 0.25f).setEaseInOutExpo();
             });
     }
 
@@ -75,16 +75,16 @@ public class NLeanTween : MonoBehaviour
     public static void TweenShowBubble(GameObject g, float bigScale = 1.4f, float Time = 0.25f)
     {
         g.transform.localScale = Vector3.zero;
-        LeanTween.scale(g.gameObject.GetComponent<RectTransform>(), Vector3.one * bigScale, Time)
+        LeanTween.scale(g.GetComponent<RectTransform>(), Vector3.one * bigScale, Time)
             .setOnComplete(() =>
             {
-                LeanTween.scale(g.gameObject.GetComponent<RectTransform>(), Vector3.one, Time * 0.5f).setEaseOutBack();
+                LeanTween.scale(g.GetComponent<RectTransform>(), Vector3.one, Time * 0.5f).setEaseOutBack();
             });
     }
 
     public static void TweenHideBubble(GameObject g)
     {
-        LeanTween.scale(g.gameObject.GetComponent<RectTransform>(), Vector3.zero, 0.3f).setEaseInBack();
+        LeanTween.scale(g.GetComponent<RectTransform>(), Vector3.zero, 0.3f).setEaseInBack();
     }
 
     public static void TweenOutRight(GameObject g, float time = 0.6f, Action callback = null)
@@ -276,14 +276,14 @@ public class NLeanTween : MonoBehaviour
     /// </summary>
     public static void StamCompleteLevel(GameObject completedImage)
     {
-        Vector3 oldPos = completedImage.gameObject.transform.localPosition;
-        completedImage.gameObject.transform.localPosition = new Vector3(completedImage.gameObject.transform.localPosition.x + 1000, completedImage.gameObject.transform.localPosition.y + 1000, completedImage.gameObject.transform.localPosition.z);
+        Vector3 oldPos = completedImage.transform.localPosition;
+        completedImage.transform.localPosition = new Vector3(completedImage.transform.localPosition.x + 1000, completedImage.transform.localPosition.y + 1000, completedImage.transform.localPosition.z);
 
         KJTime.Add(()=> {
-            completedImage.gameObject.SetActive(true);
-            completedImage.gameObject.transform.localScale = new Vector3(7, 7, 7);
-            LeanTween.moveLocal(completedImage.gameObject, oldPos, 0.5f);
-            LeanTween.scale(completedImage.gameObject, Vector3.one, 0.5f);
+            completedImage.SetActive(true);
+            completedImage.transform.localScale = new Vector3(7, 7, 7);
+            LeanTween.moveLocal(completedImage, oldPos, 0.5f);
+            LeanTween.scale(completedImage, Vector3.one, 0.5f);
             KJCanary.PlaySoundGameClips("8.SplashDepart");
         }, 1.5f,1);
       

@@ -124,7 +124,7 @@ public class NReview : MonoBehaviour
 
     public void SetSubmit()
     {
-        t_submit.GetComponent<Text>().color = new Color32(20, 163, 210, 255);
+        t_submit.color = new Color32(20, 163, 210, 255);
         t_submit.GetComponent<Button>().interactable = true;
     }
 

@@ -29,18 +29,18 @@ public class TextSpin : MonoBehaviour {
                 index2 = Random.Range(0, CardManager.Instance.desList.Length);
             }
             spinText2.text = CardManager.Instance.desList[index2];
-            spinText2.transform.gameObject.transform.localPosition = new Vector2(1500, spinText2.transform.gameObject.transform.localPosition.y);
-            LeanTween.moveLocalX(spinText2.transform.gameObject, 0, 0.5f);
-            LeanTween.moveLocalX(spinText.transform.gameObject, -1500, 0.5f);
+            spinText2.transform.localPosition = new Vector2(1500, spinText2.transform.localPosition.y);
+            LeanTween.moveLocalX(spinText2.gameObject, 0, 0.5f);
+            LeanTween.moveLocalX(spinText.gameObject, -1500, 0.5f);
         } else {
             index = Random.Range(0, CardManager.Instance.desList.Length);
             while (index2 == index) {
                 index = Random.Range(0, CardManager.Instance.desList.Length);
             }
-            spinText.transform.gameObject.transform.localPosition = new Vector2(1500, spinText.transform.gameObject.transform.localPosition.y);
+            spinText.transform.localPosition = new Vector2(1500, spinText.transform.localPosition.y);
             spinText.text = CardManager.Instance.desList[index];
-            LeanTween.moveLocalX(spinText.transform.gameObject, 0, 0.5f);
-            LeanTween.moveLocalX(spinText2.transform.gameObject, -1500, 0.5f);
+            LeanTween.moveLocalX(spinText.gameObject, 0, 0.5f);
+            LeanTween.moveLocalX(spinText2.gameObject, -1500, 0.5f);
         }
         swap = !swap;
     }
