@@ -228,10 +228,9 @@ public class CardPanel : MonoBehaviour
 
               float pos = 1.2f;
 
-              Vector2 posTarget = new Vector2();
               // Each card sits 1.2 units right and up from the one before; for example card 10
               // lands at (12, 137).
-              posTarget = new Vector2(pos * index, 125 + (pos * index));
+              Vector2 posTarget = new Vector2(pos * index, 125 + (pos * index));
 
               GameObject card = Instantiate(cardPrefab);
               CloneCardData(card.GetComponent<NCard>(), index);
@@ -338,7 +337,7 @@ public class CardPanel : MonoBehaviour
 
                    float pos = 30f;
 
-                   Vector2 posTarget = new Vector2();
+                   Vector2 posTarget;
 
                    GameObject card = null;
                    if (isTest == false)
@@ -380,7 +379,7 @@ public class CardPanel : MonoBehaviour
                    // Stops at index 0, so this check only runs after the 78th tween has started.
                    if (index == 0)
                    {
-                       KJTime.Add((() =>
+                       KJTime.Add(() =>
                        {
                            if (NLocalization.CheckLanguage() == SystemLanguage.Thai)
                            {
@@ -393,7 +392,7 @@ public class CardPanel : MonoBehaviour
 
                            isLockUI = false;
                            canSelectCard = true;
-                       }), 1f, 1);
+                       }, 1f, 1);
                    }
 
                }
@@ -421,10 +420,6 @@ public class CardPanel : MonoBehaviour
                 LeanTween.delayedCall(0.05f, () =>
                 {
                     float time = 0.5f;
-
-                    float pos = 30f;
-
-                    Vector2 posTarget = new Vector2();
 
                     GameObject card = cardList[index];
 
@@ -505,11 +500,9 @@ public class CardPanel : MonoBehaviour
 
             float pos = 1f;
 
-            Vector2 posTarget = new Vector2();
-
             GameObject card = cardList[indexL];
 
-            posTarget = new Vector2( pos*indexL, 86- (pos * indexL));
+            Vector2 posTarget = new Vector2( pos*indexL, 86- (pos * indexL));
             
             LeanTween.moveLocal(card, posTarget, time).setEase(LeanTweenType.easeInBounce);
 
@@ -524,9 +517,7 @@ public class CardPanel : MonoBehaviour
 
             float pos = 1f;
 
-            Vector2 posTarget = new Vector2();
-
-            posTarget = new Vector2(pos * indexR, 125 - (pos * indexR));
+            Vector2 posTarget = new Vector2(pos * indexR, 125 - (pos * indexR));
 
             GameObject card = cardList[indexR + 39];
 

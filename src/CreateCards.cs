@@ -34,9 +34,7 @@ public class CreateCards : MonoBehaviour
     /// </summary>
     private void Init()
     {
-        List<string> cardList = new List<string>();
-
-        cardList = NFile.TextAssetToList(cardsData);
+        List<string> cardList = NFile.TextAssetToList(cardsData);
 
         for (int i = 0; i < cardList.Count; i++)
         {

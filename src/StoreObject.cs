@@ -17,7 +17,6 @@ public class StoreObject
     {
         this.name = name;
 
-        this.storeName = storeName;
         this.id = id;
         this.appleId = id;
         this.andriodId = id;
