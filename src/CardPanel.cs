@@ -41,7 +41,7 @@ public class CardPanel : MonoBehaviour
     /// as cards are added.
     /// </summary>
     public int chooseCard = 0;
-    private int countSuffle = 0;
+    private int countShuffle = 0;
 
     List<GameObject> cardList = new List<GameObject>();
     List<Vector3> cardStartPosList = new List<Vector3>();
@@ -467,7 +467,7 @@ public class CardPanel : MonoBehaviour
 
         isLockUI = true;
 
-        countSuffle++;
+        countShuffle++;
 
         if (NLocalization.CheckLanguage() == SystemLanguage.Thai)
         {
@@ -480,7 +480,7 @@ public class CardPanel : MonoBehaviour
         }
 
         LeanTween.moveLocal(left, new Vector2(-270f, 0), 0.2f);
-        LeanTween.moveLocal(right, new Vector2(270f, -36), 0.2f).setOnComplete(SuffleLeftAndRight);
+        LeanTween.moveLocal(right, new Vector2(270f, -36), 0.2f).setOnComplete(ShuffleLeftAndRight);
 
         ShowDraw();
 
@@ -490,7 +490,7 @@ public class CardPanel : MonoBehaviour
     /// <summary>
     /// Both piles tween at once, 39 cards each; the right pile uses cardList[39..77].
     /// </summary>
-    private void SuffleLeftAndRight()
+    private void ShuffleLeftAndRight()
     {
         int indexL = 0;
         KJCanary.PlaySoundGameClips("shuffle card", false, 0.25f);

@@ -82,16 +82,16 @@ public class CreateCards : MonoBehaviour
 
             // Icon names come from field 4, the same field that sets the card type. A missing
             // sprite is logged but still added as null, so the icon slots stay aligned.
-            string[] cardArr5 = cardArr[4].Split(splitstr3, System.StringSplitOptions.None);
+            string[] icons = cardArr[4].Split(splitstr3, System.StringSplitOptions.None);
 
-            foreach(string icon in cardArr5)
+            foreach(string icon in icons)
             {
                 Sprite image = Resources.Load<Sprite>("pack/" + icon);
                 if (image == null)
                 {
                     print(icon);
 
-                    Debug.LogError("cardArr5 Null");
+                    Debug.LogError("icons Null");
                 }
 
                 card.zodiacImages.Add(image);

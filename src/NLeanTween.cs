@@ -9,7 +9,7 @@ using UnityEngine.UI;
 public class NLeanTween : MonoBehaviour
 {
     /// <summary>
-    /// True while TweenOutTop or TweenOutButtom is running; KJTime clears it after time seconds.
+    /// True while TweenOutTop or TweenOutBottom is running; KJTime clears it after time seconds.
     /// </summary>
     public static bool isTween = false;
 
@@ -184,7 +184,7 @@ public class NLeanTween : MonoBehaviour
         HideCanvas(g, time);
     }
 
-    public static void TweenOutButtom(GameObject g, float time = 0.6f, Action callback = null)
+    public static void TweenOutBottom(GameObject g, float time = 0.6f, Action callback = null)
     {
         isTween = true;
         g.SetActive(true);
@@ -274,7 +274,7 @@ public class NLeanTween : MonoBehaviour
     /// Places the stamp 1000 units up and to the right, then after 1.5 seconds shows it at scale 7
     /// and flies it back to its spot at scale 1 in 0.5 seconds.
     /// </summary>
-    public static void StamCompleteLevel(GameObject completedImage)
+    public static void StampCompleteLevel(GameObject completedImage)
     {
         Vector3 oldPos = completedImage.transform.localPosition;
         completedImage.transform.localPosition = new Vector3(completedImage.transform.localPosition.x + 1000, completedImage.transform.localPosition.y + 1000, completedImage.transform.localPosition.z);
